@@ -591,4 +591,5 @@ public enum GameMode
 {
 	TimeMode,
 	CollectMode,
+	ExploreMode,
 }
