@@ -105,7 +105,9 @@ public static class Scenes
         Image button = UI<Image>(name + index, panel);
         Text number = UI<Text>("levelText", button.transform);
         number.text = (index + 1).ToString();
-        return (button, number, Enumerable.Range(1, 3).Select(n => UI<Image>("Star" + n, button.transform)).ToArray());
+        Image[] stars = Enumerable.Range(1, 3).Select(n => UI<Image>("Star" + n, button.transform)).ToArray();
+        foreach (Image star in stars) star.color = Color.black;
+        return (button, number, stars);
     }
 
     static void Level(string scene)

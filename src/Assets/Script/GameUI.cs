@@ -543,7 +543,7 @@ public class GameUI : MonoBehaviour {
 		if (speed > 110 && temp.GetComponent<AirPlaneControl> ().onGround) {
 			finishTime.SetActive(true);
 			finishTime.GetComponent<Text>().text = "Take off";
-		}else{
+		}else if(gameTime >= 10){
 			finishTime.SetActive(false);
 		}
 

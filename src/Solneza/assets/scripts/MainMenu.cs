@@ -85,7 +85,7 @@ public class MainMenu : MonoBehaviour
 
     public void ShareOnFacebook()
     {
-
+        Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=https://play.google.com/store/apps/details?id=" + packageName);
     }
     public void CurrentPanel(int Panel)
     {
@@ -211,8 +211,8 @@ public class MainMenu : MonoBehaviour
     public void BaclgroundColor(Image BGColor)
     {
         PlayerPrefs.SetFloat("BGRed", BGColor.color.r);
-        PlayerPrefs.SetFloat("BGBlue", BGColor.color.g);
-        PlayerPrefs.SetFloat("BGGreen", BGColor.color.b);
+        PlayerPrefs.SetFloat("BGGreen", BGColor.color.g);
+        PlayerPrefs.SetFloat("BGBlue", BGColor.color.b);
         PlayerPrefs.SetFloat("BGAlpha", BGColor.color.a);
 
     }
