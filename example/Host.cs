@@ -43,9 +43,9 @@ public static class Host
                     return Call(words[0], words.Skip(1).ToArray());
             }
         }
-        catch (Exception error) when (error is FormatException || error is IndexOutOfRangeException)
+        catch (Exception error) when (error is FormatException || error is IndexOutOfRangeException || error is TargetInvocationException)
         {
-            return "can't read \"" + line + "\": " + error.Message + "\n";
+            return "can't do \"" + line + "\": " + (error.InnerException ?? error).Message + "\n";
         }
     }
 
@@ -66,14 +66,7 @@ public static class Host
             int next = 0;
             object[] values = parameters.Select(p => Argument(p.ParameterType, args, ref next)).ToArray();
             if (values.Contains(null)) return "no object named " + string.Join(" ", args) + " with a " + parameters[0].ParameterType.Name + "\n";
-            try
-            {
-                method.Invoke(script, values);
-            }
-            catch (TargetInvocationException error)
-            {
-                return handler + " failed: " + error.InnerException.Message + "\n";
-            }
+            method.Invoke(script, values);
             var printed = new StringBuilder();
             foreach (string url in Engine.openedURLs) printed.Append("opened ").AppendLine(url);
             Engine.openedURLs.Clear();

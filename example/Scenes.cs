@@ -78,8 +78,6 @@ public static class Scenes
             .Select(b => new MainMenu.TMlevelsButton { levelButton = b.Item1, levelText = b.Item2, Star1 = b.Item3[0], Star2 = b.Item3[1], Star3 = b.Item3[2] }).ToArray();
         panels.CMlevelsButton = Enumerable.Range(0, 12).Select(i => LevelButton("CMlevelsButton", i, panels.LevelsCollectMode))
             .Select(b => new MainMenu.CMlevelsButton { levelButton = b.Item1, levelText = b.Item2, Star1 = b.Item3[0], Star2 = b.Item3[1], Star3 = b.Item3[2] }).ToArray();
-        foreach (int n in Enumerable.Range(1, 3)) UI<Text>("ExploreLevel" + n, panels.LevelsExploreMode).text = n.ToString();
-        UI<Text>("LoadingText", panels.Loading).text = "Loading...";
         menu.QualityButtons = Enumerable.Range(0, 3).Select(i => UI<Image>("QualityButtons" + i, panels.Options)).ToArray();
         menu.ModeButtons = Enumerable.Range(0, 3).Select(i => UI<Image>("ModeButtons" + i, panels.Options)).ToArray();
         menu.ControlMode = Enumerable.Range(0, 2).Select(i => UI<Image>("ControlMode" + i, panels.Options).gameObject).ToArray();

@@ -123,7 +123,6 @@ namespace UnityEngine
         public Camera camera { get { return gameObject.camera; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public Collider collider { get { return gameObject.collider; } }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         internal virtual Component Clone(GameObject owner, Dictionary<Object, Object> map)
         {
