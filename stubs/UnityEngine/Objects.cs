@@ -61,7 +61,6 @@ namespace UnityEngine
             var part = new T { gameObject = this };
             if (part is Transform) components[0] = part;
             else components.Add(part);
-            if (part is MonoBehaviour) Engine.Awake(this);
             return part;
         }
 
