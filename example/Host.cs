@@ -127,7 +127,7 @@ public static class Host
         Graphic graphic = go.GetComponent<Graphic>();
         if (graphic is Text text) screen.Append(" \"" + text.text + "\"");
         else if (graphic != null) screen.Append(graphic.enabled ? " " + graphic.color : " hidden");
-        if (go.GetComponent<Toggle>() != null) screen.Append(go.GetComponent<Toggle>().isOn ? " on" : " off");
+        if (go.GetComponent<Toggle>() is Toggle toggle) screen.Append(toggle.isOn ? " on" : " off");
         if (go.renderer != null) screen.Append(" " + go.renderer.material.color);
         if (go.camera != null) screen.Append(" at " + go.transform.position + " fov " + go.camera.fieldOfView.ToString("F1", CultureInfo.InvariantCulture));
         screen.AppendLine();

@@ -10,6 +10,8 @@ public class MenuTests
 
     static string ActivePanels() { return string.Join(",", panels.Where(name => Part<Transform>(name).gameObject.activeSelf)); }
 
+    static string[] ShownPlanes() { return Engine.Active().Where(go => go.name.StartsWith("planeSettings")).Select(go => go.name).ToArray(); }
+
     static string Colours(string name, int count) { return string.Join(",", Enumerable.Range(0, count).Select(i => Part<Image>(name + i).color)); }
 
     [Fact]
@@ -36,7 +38,7 @@ public class MenuTests
         Assert.False(Part<Toggle>("musicToggle").isOn);
         Assert.Equal(0, AudioListener.volume);
         Assert.True(Part<AudioSource>("Menu").mute);
-        Assert.Equal(new[] { "planeSettings2" }, Engine.Active().Where(go => go.name.StartsWith("planeSettings")).Select(go => go.name));
+        Assert.Equal(new[] { "planeSettings2" }, ShownPlanes());
     }
 
     [Fact]
@@ -76,7 +78,7 @@ public class MenuTests
         {
             Then(line);
             Assert.Equal(plane, PlayerPrefs.GetInt("Currentplane"));
-            Assert.Equal(new[] { "planeSettings" + plane }, Engine.Active().Where(go => go.name.StartsWith("planeSettings")).Select(go => go.name));
+            Assert.Equal(new[] { "planeSettings" + plane }, ShownPlanes());
         }
         string[] colours = { "Red", "Green", "Blue", "Yellow", "Pink", "Black", "White" };
         Color[] expected = { Color.red, Color.green, Color.blue, Color.yellow, Color.magenta, Color.black, Color.white };
@@ -196,7 +198,7 @@ public class MenuTests
         Then("PlayTimeMode 1", "MenuLevel", "EraseSave", "PlayTimeMode 2");
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal("green,red", Colours("ControlMode", 2));
-        Assert.Equal(new[] { "planeSettings0" }, Engine.Active().Where(go => go.name.StartsWith("planeSettings")).Select(go => go.name));
+        Assert.Equal(new[] { "planeSettings0" }, ShownPlanes());
         Then("PlayTimeMode 1");
         Assert.Equal("TMLevel-1", Application.loadedLevelName);
     }
