@@ -11,7 +11,7 @@ public class GameUI : MonoBehaviour {
 	public GameObject GasButton;
 	public GameObject BrakeButton;
 	GameObject CurrentPlane;
-	GameObject temp;
+	GameObject playerPlane;
 	public Image  Horizontalline;
 	bool iscockpit = false;
 
@@ -53,10 +53,9 @@ public class GameUI : MonoBehaviour {
 
 	public  void JoystickControl (Vector2 axis)
 	{
-		if (temp != null) {
+		if (playerPlane != null) {
 		
-			temp.gameObject.GetComponent<HControll> ().JoystickControl (axis)
-			;
+			playerPlane.GetComponent<HControll> ().JoystickControl (axis);
 		}
 		
 		
@@ -64,15 +63,15 @@ public class GameUI : MonoBehaviour {
 	public   void Gas (float amount)
 	{
 		
-		if (temp != null) {
-			temp.gameObject.GetComponent<HControll> ().Gas (amount);
+		if (playerPlane != null) {
+			playerPlane.GetComponent<HControll> ().Gas (amount);
 		}
 		
 	}
-	public  void Brake (bool brakeing)
+	public  void Brake (bool braking)
 	{
-		if (temp != null) {
-			temp.gameObject.GetComponent<HControll> ().Brake (brakeing);
+		if (playerPlane != null) {
+			playerPlane.GetComponent<HControll> ().Brake (braking);
 		}
 		
 	}
@@ -211,14 +210,14 @@ public class GameUI : MonoBehaviour {
 		levelLoaded = int.Parse (Application.loadedLevelName.Remove(0,8));
 		currentLevelText.text = "LEVEL "+ levelLoaded.ToString();	
 		CurrentPlane=Planes[PlayerPrefs.GetInt("Currentplane",0)];
-		temp=Instantiate(CurrentPlane,GameObject.FindGameObjectWithTag("position").transform.position,Quaternion.identity)as GameObject;
-		temp.transform.rotation=GameObject.FindGameObjectWithTag("position").transform.rotation;
+		playerPlane=Instantiate(CurrentPlane,GameObject.FindGameObjectWithTag("position").transform.position,Quaternion.identity)as GameObject;
+		playerPlane.transform.rotation=GameObject.FindGameObjectWithTag("position").transform.rotation;
 
 	}
 
 	void Start () {
 		gamePanels.LoadingPanel.active = false;
-		audios= temp.GetComponents<AudioSource>();
+		audios= playerPlane.GetComponents<AudioSource>();
 
 		if (gameMode == GameMode.TimeMode) {
 			TMbestScore = PlayerPrefs.GetInt ("TMBestScore" + levelLoaded);
@@ -410,13 +409,13 @@ public class GameUI : MonoBehaviour {
 
 	int  TMbestScore ;
 	float CMbestTime ;
-	int TMPassdTarget;
+	int TMPassedTarget;
 
 	void Update () {
 
-		if (temp.transform.position.y < 20 && !temp.GetComponent<BodyTrigger> ().inLandingArea) {
+		if (playerPlane.transform.position.y < 20 && !playerPlane.GetComponent<BodyTrigger> ().inLandingArea) {
 			audios [1].volume = 1;
-		} else if (temp.transform.position.y > 20 || temp.GetComponent<BodyTrigger> ().inLandingArea) {
+		} else if (playerPlane.transform.position.y > 20 || playerPlane.GetComponent<BodyTrigger> ().inLandingArea) {
 			audios [1].volume = 0;
 		}
 
@@ -427,29 +426,29 @@ public class GameUI : MonoBehaviour {
 
 			if (gameMode == GameMode.TimeMode) {
 
-				if (TMbestScore == 0 || TMbestScore <= TMPassdTarget) {
-					PlayerPrefs.SetInt ("TMBestScore" + levelLoaded, TMPassdTarget);
-					BestTimeText.text = "Best: " + TMPassdTarget.ToString ();
+				if (TMbestScore == 0 || TMbestScore <= TMPassedTarget) {
+					PlayerPrefs.SetInt ("TMBestScore" + levelLoaded, TMPassedTarget);
+					BestTimeText.text = "Best: " + TMPassedTarget.ToString ();
 				} else {
 					BestTimeText.text = "Best: " + TMbestScore.ToString ();
 				}
-				if (TMPassdTarget >= timeModeSetting.scoreTargetsPassed.Star3) {
+				if (TMPassedTarget >= timeModeSetting.scoreTargetsPassed.Star3) {
 					star1.color = Color.white;
 					star2.color = Color.white;
 					star3.color = Color.white;
 					PlayerPrefs.SetInt ("TMLevelStar" + (levelLoaded - 1), 3);
-				} else if (TMPassdTarget >= timeModeSetting.scoreTargetsPassed.Star2) {
+				} else if (TMPassedTarget >= timeModeSetting.scoreTargetsPassed.Star2) {
 					star1.color = Color.white;
 					star2.color = Color.white;
 					PlayerPrefs.SetInt ("TMLevelStar" + (levelLoaded - 1), 2);
-				} else if (TMPassdTarget >= timeModeSetting.scoreTargetsPassed.Star1) {
+				} else if (TMPassedTarget >= timeModeSetting.scoreTargetsPassed.Star1) {
 					star1.color = Color.white;
 					PlayerPrefs.SetInt ("TMLevelStar" + (levelLoaded - 1), 1);
-				} else if (TMPassdTarget >= timeModeSetting.scoreTargetsPassed.NoStar) {
+				} else if (TMPassedTarget >= timeModeSetting.scoreTargetsPassed.NoStar) {
 					PlayerPrefs.SetInt ("TMLevelStar" + (levelLoaded - 1), 0);
 				}
 
-				FinalTimeText.text = "Score: " + TMPassdTarget.ToString ();
+				FinalTimeText.text = "Score: " + TMPassedTarget.ToString ();
 
 				if (PlayerPrefs.GetInt ("currentTMLevel") < levelLoaded) {
 					PlayerPrefs.SetInt ("currentTMLevel", levelLoaded);
@@ -507,7 +506,7 @@ public class GameUI : MonoBehaviour {
 			gamePanels.controlButtons.active = false;
 			gamePanels.CocpitPanel.active = false;
 			PuaseButton.active = false;
-			temp.SetActive(false);
+			playerPlane.SetActive(false);
 		}
 		if(gameTime == 0 && !gamePanels.lostPanel.active){
 			AirPlaneControl.instanceAirPlaneControl.transform.audio.loop = false;
@@ -518,7 +517,7 @@ public class GameUI : MonoBehaviour {
 			gamePanels.controlButtons.active = false;
 			gamePanels.CocpitPanel.active = false;
 			PuaseButton.active = false;
-			temp.SetActive(false);
+			playerPlane.SetActive(false);
 		}
 		if (!AirPlaneControl.instanceAirPlaneControl.gameFinish) {
 			gameTime = Mathf.MoveTowards (gameTime, 0f, 1f * Time.deltaTime);
@@ -532,27 +531,24 @@ public class GameUI : MonoBehaviour {
 		}
 		gameTimeText.text = gameTime.ToString ("F0");
 		timeArrow.rectTransform.rotation = Quaternion.Euler (0, 0, gameTime * 360);
-		altitudetext.text = ((int)temp.transform.position.y).ToString () + " m";
-		float alt = temp.transform.position.y / 1000f;
+		altitudetext.text = ((int)playerPlane.transform.position.y).ToString () + " m";
+		float alt = playerPlane.transform.position.y / 1000f;
 		AltEzerArrow.rectTransform.rotation =Quaternion.Euler (0,0,-alt*36);
-		alt = temp.transform.position.y / 100f;
+		alt = playerPlane.transform.position.y / 100f;
 		AltSzazArrow.rectTransform.rotation = Quaternion.Euler (0,0,-alt*36);
 
-		int speed = (int)(temp.rigidbody.velocity.magnitude * 3.6f);
+		int speed = (int)(playerPlane.rigidbody.velocity.magnitude * 3.6f);
 		speedtext.text = speed.ToString ();
-		if (speed > 110 && temp.GetComponent<AirPlaneControl> ().onGround) {
+		if (speed > 110 && playerPlane.GetComponent<AirPlaneControl> ().onGround) {
 			finishTime.SetActive(true);
 			finishTime.GetComponent<Text>().text = "Take off";
 		}else if(gameTime >= 10){
 			finishTime.SetActive(false);
 		}
 
-		Horizontalline.rectTransform.rotation = Quaternion.Euler (0, 0, temp.transform.eulerAngles.z);
+		Horizontalline.rectTransform.rotation = Quaternion.Euler (0, 0, playerPlane.transform.eulerAngles.z);
 
-		float pitch = temp.transform.eulerAngles.x;
-
-		
-		pitch = Vector3.Angle(Vector3.up, temp.rigidbody.transform.forward) -90;
+		float pitch = Vector3.Angle(Vector3.up, playerPlane.transform.forward) -90;
 
 			pitch /=20f;
 		Horizontalline.rectTransform.anchoredPosition= new Vector3 (0, pitch, 0);
@@ -573,7 +569,7 @@ public class GameUI : MonoBehaviour {
 		}
 		if (gameMode == GameMode.TimeMode) {
 			timeModeSetting.TargetsText.text = passedTargets.ToString () + "/" + TargetListObject.Count.ToString ();
-			TMPassdTarget = passedTargets; 
+			TMPassedTarget = passedTargets; 
 		
 		} else if (gameMode == GameMode.CollectMode) {
 			if (collectModeSetting.maxDiamond == collectModeSetting.passedDiamonds 

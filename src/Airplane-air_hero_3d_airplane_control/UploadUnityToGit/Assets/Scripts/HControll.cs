@@ -35,8 +35,8 @@ public class HControll : MonoBehaviour
         throttleDown = amount > 0;
     }
 
-    public void Brake(bool brakeing)
+    public void Brake(bool braking)
     {
-        brakeDown = brakeing;
+        brakeDown = braking;
     }
 }
