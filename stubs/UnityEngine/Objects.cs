@@ -47,7 +47,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return (Transform)components[0]; } }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public void SetActive(bool value) { activeSelf = value; }

@@ -5,7 +5,7 @@ public class AirPlaneCamera : MonoBehaviour
    
     void Start()
     { 
-        target = GameObject.FindGameObjectWithTag("Player").gameObject.transform;
+        target = GameObject.FindGameObjectWithTag("Player").transform;
 
         cameraSwitchView[0] = GameObject.Find("View1").transform;
         cameraSwitchView[1] = GameObject.Find("View2").transform;

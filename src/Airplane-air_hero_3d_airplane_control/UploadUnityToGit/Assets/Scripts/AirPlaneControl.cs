@@ -75,9 +75,9 @@ public class AirPlaneControl : MonoBehaviour
             finishPoint = new GameObject().transform;
         }
         animator = pivotBody.GetComponent<Animator>();
-		trail1.gameObject.SetActive(false);
-		trail2.gameObject.SetActive(false);
-		body.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+		trail1.SetActive(false);
+		trail2.SetActive(false);
+		body.constraints = RigidbodyConstraints.FreezeAll;
 		instanceAirPlaneControl.isControllable = false;
 		locked = true;
     }
@@ -164,7 +164,7 @@ public class AirPlaneControl : MonoBehaviour
 				{
 					locked = false;
 					instanceAirPlaneControl.isControllable = true;
-					body.rigidbody.constraints = RigidbodyConstraints.None;
+					body.constraints = RigidbodyConstraints.None;
                 }
             }
             bool goodToGo = isFine();
@@ -195,13 +195,13 @@ public class AirPlaneControl : MonoBehaviour
 				lastOnGround = onGround;
 				if(lastThrottleDown == true && HControll.instanceHControll.throttleDown == false)
                 {
-					trail1.gameObject.SetActive(false);
-					trail2.gameObject.SetActive(false);
+					trail1.SetActive(false);
+					trail2.SetActive(false);
                 }
 				if(HControll.instanceHControll.throttleDown == true && lastThrottleDown == false)
                 {
-					trail1.gameObject.SetActive(true);
-					trail2.gameObject.SetActive(true);
+					trail1.SetActive(true);
+					trail2.SetActive(true);
                 }
             }
             else //if disabled enableit
@@ -278,9 +278,9 @@ public class AirPlaneControl : MonoBehaviour
             //if in the air, give up... or give up on controls
             else
             {
-				float distancia = 3.5f;
-				distancia = distancia * HControll.instanceHControll.throttleAmount;
-                engineTarg = 0.65f + distancia;
+				float throttleBoost = 3.5f;
+				throttleBoost = throttleBoost * HControll.instanceHControll.throttleAmount;
+                engineTarg = 0.65f + throttleBoost;
 				if (HControll.instanceHControll.brakeDown == true && instanceAirPlaneControl.forwardSpeed > instanceAirPlaneControl.takeOffSpeedAllow)
                 {
                     engineTarg = -1.10f;
@@ -288,7 +288,7 @@ public class AirPlaneControl : MonoBehaviour
             }
 
             //actually apply force
-            Vector3 forceVector = (body.transform.forward * Time.fixedDeltaTime * forwardForce * enginePercent) * 1;
+            Vector3 forceVector = body.transform.forward * Time.fixedDeltaTime * forwardForce * enginePercent;
             body.AddForce(forceVector);
         }
 
