@@ -77,7 +77,7 @@ public class MainMenu : MonoBehaviour
 
     private GameMode gamemode = GameMode.TimeMode;
     private ePanels activePanel;
-    private bool SterringAssist = true;
+    private bool SteeringAssist = true;
     private Vector3 planePosition = new Vector3(0.5f, 0.8f, 3f);
     private int currentTMLevel = 1;
     private int currentCMLevel = 1;
@@ -240,13 +240,13 @@ public class MainMenu : MonoBehaviour
         PlayerPrefs.SetInt("Currentplane", Currentplane);
         TurnOnPlane(Currentplane);
     }
-    private void TurnOnPlane(int temp)
+    private void TurnOnPlane(int planeIndex)
     {
         for (int a = 0; a < planeSettings.Length; a++)
         {
             planeSettings[a].Plane.gameObject.SetActive(false);
         }
-        planeSettings[temp].Plane.gameObject.SetActive(true);
+        planeSettings[planeIndex].Plane.gameObject.SetActive(true);
     }
     #endregion
 
@@ -325,9 +325,9 @@ public class MainMenu : MonoBehaviour
 
     public void SteeringTurn(Toggle toggle)
     {
-        SterringAssist = toggle.isOn;
+        SteeringAssist = toggle.isOn;
 
-        if (SterringAssist)
+        if (SteeringAssist)
         {
             PlayerPrefs.SetInt("steeringassist", 0);
         }
@@ -371,7 +371,7 @@ public class MainMenu : MonoBehaviour
     {
         if (currentTMLevel > LevelNumber - 1)
         {
-            CurrentPanel(4);
+            CurrentPanel((int)ePanels.LoadingPan);
 
             Application.LoadLevel("TMLevel-" + LevelNumber.ToString());
             if (LevelNumber == 1 || LevelNumber == 5 || LevelNumber == 9)
@@ -404,7 +404,7 @@ public class MainMenu : MonoBehaviour
     {
         if (currentCMLevel > LevelNumber - 1)
         {
-            CurrentPanel(4);
+            CurrentPanel((int)ePanels.LoadingPan);
 
             Application.LoadLevel("CMLevel-" + LevelNumber.ToString());
             if (LevelNumber == 1 || LevelNumber == 5 || LevelNumber == 9)
@@ -435,7 +435,7 @@ public class MainMenu : MonoBehaviour
     }
     public void PlayExploreMode(int LevelNumber)
     {
-        CurrentPanel(4);
+        CurrentPanel((int)ePanels.LoadingPan);
 
         Application.LoadLevel("EMLevel-" + LevelNumber.ToString());
         if (LevelNumber == 1)
@@ -469,7 +469,7 @@ public class MainMenu : MonoBehaviour
     void Start()
     {
 
-        CurrentPanel(0);
+        CurrentPanel((int)ePanels.MenuPan);
         currentTMLevel = PlayerPrefs.GetInt("currentTMLevel") + 1;
         currentCMLevel = PlayerPrefs.GetInt("currentCMLevel") + 1;
         audioToggle.isOn = PlayerPrefs.GetInt("AudioActive") == 0 ? true : false;
